@@ -1,6 +1,5 @@
 using Furion.HttpRemote;
 using System.Threading.Tasks;
-using RenneVik.Json.Serializer;
 using RenneVik.PushMessage.Firebase.Request;
 using RenneVik.PushMessage.Firebase.Response;
 
