@@ -46,7 +46,8 @@ public static class App
         {
             if (type.IsSubclassOf(typeof(AppStartup)))
             {
-                type.GetMethod("ConfigureServices", [typeof(IServiceCollection)])?.Invoke(Activator.CreateInstance(type), [services]);
+                type.GetMethod("ConfigureServices", [typeof(IServiceCollection)])
+                    ?.Invoke(Activator.CreateInstance(type), BindingFlags.DoNotWrapExceptions, null, [services], null);
             }
             ServiceLifetime? lifetime = typeof(IScoped).IsAssignableFrom(type) ? ServiceLifetime.Scoped
                 : typeof(ISingleton).IsAssignableFrom(type) ? ServiceLifetime.Singleton : null;
