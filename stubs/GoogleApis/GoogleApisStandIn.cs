@@ -4,6 +4,8 @@
 using System.Collections.Concurrent;
 using System.IdentityModel.Tokens.Jwt;
 using System.Security.Cryptography;
+using System.Text.Encodings.Web;
+using System.Text.Json;
 using System.Text.Json.Nodes;
 using Microsoft.IdentityModel.Tokens;
 
@@ -101,7 +103,7 @@ public static class GoogleApisStandIn
                 return FcmError(404, "NOT_FOUND", "Requested entity was not found.", "UNREGISTERED");
             }
 
-            Console.WriteLine(JsonNode.Parse(body)!.ToJsonString());
+            Console.WriteLine(JsonNode.Parse(body)!.ToJsonString(new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
             state.Delivered.Enqueue(body);
             return Results.Json(new { name = $"projects/{project}/messages/{state.NextMessageNumber()}" });
         });

@@ -36,9 +36,10 @@ public class RuleTests
     }
 
     [Fact]
-    public void HasVal_IsFalseForBlankTextEmptyCollectionsAndNull()
+    public void HasVal_IsFalseForEmptyTextEmptyCollectionsAndNull()
     {
-        Assert.False(" \t".HasVal());
+        Assert.False("".HasVal());
+        Assert.True(" ".HasVal());
         Assert.False(((string)null).HasVal());
         Assert.True("x".HasVal());
         Assert.False(new List<string>().HasVal());

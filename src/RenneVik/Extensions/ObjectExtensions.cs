@@ -12,9 +12,9 @@ public static class ObjectExtensions
     private static readonly MethodInfo _memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic)!;
 
     /// <summary>
-    /// 字符串是否有值（非null且非空白）
+    /// 字符串是否有值（非null且非空字符串，空白字符也算有值）
     /// </summary>
-    public static bool HasVal(this string value) => !string.IsNullOrWhiteSpace(value);
+    public static bool HasVal(this string value) => !string.IsNullOrEmpty(value);
 
     /// <summary>
     /// 集合是否有值（非null且至少一个元素）
