@@ -91,7 +91,8 @@ public static class GoogleApisStandIn
                 return FcmError(403, "PERMISSION_DENIED", $"Permission denied on project {project}.");
             }
             string body = await new StreamReader(request.Body).ReadToEndAsync();
-            JsonNode? message = JsonNode.Parse(body)?["message"];
+            JsonNode? root = JsonNode.Parse(body);
+            JsonNode? message = root?["message"];
             string? token = (string?)message?["token"];
             string? topic = (string?)message?["topic"];
             if ((token is null) == (topic is null))
@@ -103,7 +104,7 @@ public static class GoogleApisStandIn
                 return FcmError(404, "NOT_FOUND", "Requested entity was not found.", "UNREGISTERED");
             }
 
-            Console.WriteLine(JsonNode.Parse(body)!.ToJsonString(new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
+            Console.WriteLine(root!.ToJsonString(new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
             state.Delivered.Enqueue(body);
             return Results.Json(new { name = $"projects/{project}/messages/{state.NextMessageNumber()}" });
         });

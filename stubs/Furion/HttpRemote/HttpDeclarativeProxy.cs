@@ -15,6 +15,7 @@ namespace Furion.HttpRemote;
 /// </summary>
 public class HttpDeclarativeProxy : DispatchProxy
 {
+    private static readonly MethodInfo _postAsync = typeof(HttpDeclarativeProxy).GetMethod(nameof(PostAsync), BindingFlags.Instance | BindingFlags.NonPublic)!;
     private IHttpClientFactory _clientFactory = null!;
     private IConfiguration _configuration = null!;
 
@@ -30,8 +31,7 @@ public class HttpDeclarativeProxy : DispatchProxy
     {
         // Every method returns Task<T>.
         Type resultType = method!.ReturnType.GetGenericArguments()[0];
-        return typeof(HttpDeclarativeProxy).GetMethod(nameof(PostAsync), BindingFlags.Instance | BindingFlags.NonPublic)!
-            .MakeGenericMethod(resultType).Invoke(this, [method, args]);
+        return _postAsync.MakeGenericMethod(resultType).Invoke(this, [method, args]);
     }
 
     private async Task<T?> PostAsync<T>(MethodInfo method, object?[] args)
