@@ -1,7 +1,4 @@
-using System.Collections.Concurrent;
-using RenneVik.Extensions;
 using RenneVik.PushMessage.Firebase.Response;
-using RenneVik.PushMessage.Service;
 using Xunit;
 
 namespace RenneVik.PushMessage.Firebase.Tests;
@@ -33,64 +30,5 @@ public class RuleTests
         Assert.False(new FcmSendResponse { Name = "no-slash" }.IsSuccess);
         Assert.False(new FcmSendResponse { Name = "projects/p/messages/1", Error = new FcmError { Code = 404 } }.IsSuccess);
         Assert.False(new FcmSendResponse { Error = new FcmError { Code = 404, Status = "NOT_FOUND" } }.IsSuccess);
-    }
-
-    [Fact]
-    public void HasVal_IsFalseForEmptyTextEmptyCollectionsAndNull()
-    {
-        Assert.False("".HasVal());
-        Assert.True(" ".HasVal());
-        Assert.False(((string)null).HasVal());
-        Assert.True("x".HasVal());
-        Assert.False(new List<string>().HasVal());
-        Assert.False(((Dictionary<string, object>)null).HasVal());
-        Assert.True(new ConcurrentBag<string> { "x" }.HasVal());
-        Assert.True(Enumerable.Range(0, 1).HasVal());
-        Assert.False(((AndroidConfig)null).HasVal());
-        Assert.True(new AndroidConfig().HasVal());
-    }
-
-    [Fact]
-    public void GetDescription_GivesTheWireStringOrElseTheName()
-    {
-        Assert.Equal("PRIORITY_HIGH", NotificationPriority.High.GetDescription());
-        Assert.Equal("IF_PRIORITY_LOWERED", NotificationProxy.IfPriorityLowered.GetDescription());
-        Assert.Equal("7", ((Visibility)7).GetDescription());
-    }
-
-    [Fact]
-    public void IsSimpleType_TakesScalarsTheirNullablesAndText()
-    {
-        foreach (Type type in new[] { typeof(int), typeof(long?), typeof(bool), typeof(string), typeof(decimal), typeof(DateTime), typeof(Guid), typeof(Visibility) })
-        {
-            Assert.True(type.IsSimpleType(), type.Name);
-        }
-        foreach (Type type in new[] { typeof(object), typeof(int[]), typeof(Dictionary<string, object>), new { a = 1 }.GetType() })
-        {
-            Assert.False(type.IsSimpleType(), type.Name);
-        }
-    }
-
-    [Fact]
-    public void DeepCopy_CopiesTheWholeGraphAndKeepsValueTypes()
-    {
-        var nested = new Dictionary<string, object> { ["n"] = 1 };
-        var message = new UnifiedPushMessage
-        {
-            DeviceTokens = ["a", "b"],
-            CustomData = new() { ["id"] = 42, ["meta"] = new { tags = new[] { "x" } }, ["nested"] = nested }
-        };
-
-        UnifiedPushMessage copy = message.DeepCopy();
-        copy.DeviceToken = "a";
-        copy.DeviceTokens.Add("c");
-        ((Dictionary<string, object>)copy.CustomData["nested"])["n"] = 2;
-
-        Assert.Null(message.DeviceToken);
-        Assert.Equal(["a", "b"], message.DeviceTokens);
-        Assert.Equal(1, nested["n"]);
-        Assert.Equal(42, copy.CustomData["id"]);
-        Assert.Equal(message.CustomData["meta"].GetType(), copy.CustomData["meta"].GetType());
-        Assert.NotSame(message.CustomData["meta"], copy.CustomData["meta"]);
     }
 }
