@@ -45,6 +45,14 @@ public static class GoogleApisStandIn
         string projectId = key["project_id"]!.GetValue<string>();
         string[] devices = app.Configuration.GetSection("Devices").Get<string[]>() ?? [];
         GoogleApisState state = app.Services.GetRequiredService<GoogleApisState>();
+        var assertion = new TokenValidationParameters
+        {
+            ValidIssuer = key["client_email"]!.GetValue<string>(),
+            ValidAudience = key["token_uri"]!.GetValue<string>(),
+            IssuerSigningKey = new RsaSecurityKey(rsa.ExportParameters(false)),
+            ValidAlgorithms = [SecurityAlgorithms.RsaSha256],
+            ClockSkew = TimeSpan.Zero
+        };
 
         app.MapPost("/token", async (HttpRequest request) =>
         {
@@ -55,14 +63,7 @@ public static class GoogleApisStandIn
             }
             try
             {
-                new JwtSecurityTokenHandler().ValidateToken(form["assertion"], new TokenValidationParameters
-                {
-                    ValidIssuer = key["client_email"]!.GetValue<string>(),
-                    ValidAudience = key["token_uri"]!.GetValue<string>(),
-                    IssuerSigningKey = new RsaSecurityKey(rsa.ExportParameters(false)),
-                    ValidAlgorithms = [SecurityAlgorithms.RsaSha256],
-                    ClockSkew = TimeSpan.Zero
-                }, out SecurityToken token);
+                new JwtSecurityTokenHandler().ValidateToken(form["assertion"], assertion, out SecurityToken token);
                 if (!(((JwtSecurityToken)token).Payload.GetValueOrDefault("scope") as string ?? "").Split(' ').Contains(MessagingScope))
                 {
                     return InvalidGrant("scope must include " + MessagingScope);
