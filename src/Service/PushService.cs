@@ -412,7 +412,7 @@ public class PushService : IPushService, IScoped
             Dictionary<string, string> customData = message.CustomData.HasVal() ?
                     message.CustomData.ToDictionary(
                       it => it.Key,
-                      it => it.Value.GetType().IsSimpleType() ? it.Value.ToString() : JsonSerializer.Serialize(it.Value)) : null;
+                      it => it.Value is null ? string.Empty : it.Value.GetType().IsSimpleType() ? it.Value.ToString() : JsonSerializer.Serialize(it.Value)) : null;
 
             // 根据消息类型设置内容
             switch (message.MessageType)

@@ -55,7 +55,8 @@ public class PushJobTests(StandIn standIn) : IClassFixture<StandIn>
             ["status"] = "shipped",
             ["orderId"] = 42,
             ["detail"] = new { carrier = "post", parcels = new[] { 1, 2 } },
-            ["extra"] = new Dictionary<string, object> { ["gift"] = true }
+            ["extra"] = new Dictionary<string, object> { ["gift"] = true },
+            ["note"] = null
         };
         var (_, single) = await Push(push => push.SendAsync(new UnifiedPushMessage { DeviceToken = "device-a", CustomData = data }));
         var (result, each) = await Push(push => push.SendAsync(new UnifiedPushMessage { DeviceTokens = ["device-a", "gone", "device-b"], CustomData = data }));
@@ -65,6 +66,7 @@ public class PushJobTests(StandIn standIn) : IClassFixture<StandIn>
         FailedDevice failed = Assert.Single(result.FailedDevices);
         Assert.Equal(("gone", "NOT_FOUND"), (failed.DeviceToken, failed.ErrorCode));
         Assert.Equal(["device-a", "device-b"], each.Select(message => (string)message["token"]).Order());
+        Assert.Equal("", (string)single[0]["data"]!["note"]);
         Assert.All(each, message => Assert.Equal(single[0]["data"]!.ToJsonString(), message["data"]!.ToJsonString()));
     }
 
