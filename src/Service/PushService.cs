@@ -105,10 +105,11 @@ public class PushService : IPushService, IScoped
                         {
                             // 为每个设备创建独立的消息副本（避免并发修改）
                             var deviceMessage = message.DeepCopy();
-                            // The copy gets a single DeviceToken, and BuildFcmMessage gives
-                            // DeviceToken precedence over DeviceTokens, so each request targets
-                            // only this device.
+                            // The copy gets a single DeviceToken and no DeviceTokens or Topic, so
+                            // each request targets only this device, and a blank entry fails.
                             deviceMessage.DeviceToken = deviceToken;
+                            deviceMessage.DeviceTokens = null;
+                            deviceMessage.Topic = null;
 
                             // 创建 FCM 请求
                             var deviceRequest = BuildFcmMessage(deviceMessage);
