@@ -84,12 +84,16 @@ public class GoogleAccessTokenProvider(IServiceProvider provider, JObject json)
     /// <returns></returns>
     private string GenerateJwt(string clientEmail, string privateKeyPem, string tokenUri)
     {
-        var rsa = RSA.Create();
+        using var rsa = RSA.Create();
         rsa.ImportFromPem(privateKeyPem.AsSpan());
 
         var now = DateTime.UtcNow;
         // RS256 is the algorithm the jwt-bearer grant expects for service account assertions.
-        var header = new JwtHeader(new SigningCredentials(new RsaSecurityKey(rsa), SecurityAlgorithms.RsaSha256));
+        // Signature providers are not cached, since a cached one would keep this disposed key.
+        var header = new JwtHeader(new SigningCredentials(new RsaSecurityKey(rsa), SecurityAlgorithms.RsaSha256)
+        {
+            CryptoProviderFactory = new CryptoProviderFactory { CacheSignatureProviders = false }
+        });
         // exp is set to the one-hour maximum lifetime after iat; aud must equal the token endpoint
         // receiving the assertion.
         var payload = new JwtPayload
