@@ -26,9 +26,8 @@ namespace RenneVik.PushMessage.Firebase
         protected override async Task<HttpResponseMessage> SendAsync(
             HttpRequestMessage request, CancellationToken cancellationToken)
         {
-            // The token is fetched on every send and ignores the caller's cancellation token, so
-            // cancelling the request does not stop this fetch.
-            var accessToken = await _tokenProvider.GetAccessTokenAsync(default(CancellationToken));
+            // The token is fetched on every send, with the caller's cancellation token.
+            var accessToken = await _tokenProvider.GetAccessTokenAsync(cancellationToken);
             // This replaces any Authorization header the caller set.
             request.Headers.Authorization =
                 new AuthenticationHeaderValue("Bearer", accessToken);
