@@ -4,6 +4,7 @@ using System.Security.Cryptography;
 using Microsoft.IdentityModel.Tokens;
 using Microsoft.Extensions.DependencyInjection;
 using RenneVik.Caching;
+using RenneVik.PushMessage.Firebase.Api;
 
 namespace RenneVik.PushMessage.Firebase;
 
@@ -18,7 +19,7 @@ public class GoogleAccessTokenProvider(IServiceProvider provider, JObject json)
     /// Both dependencies are resolved once at construction; since this type is registered as a
     /// singleton, the cache and auth API it holds must be safe to use for the process lifetime.
     /// </summary>
-    private readonly RenneVik.PushMessage.Firebase.Api.IAuthApi _api = provider.GetRequiredService<RenneVik.PushMessage.Firebase.Api.IAuthApi>();
+    private readonly IAuthApi _api = provider.GetRequiredService<IAuthApi>();
     private readonly ICache _cache = provider.GetRequiredService<ICache>();
     private readonly JObject _serviceAccountJson = json;
     private const string _cacheKeyFormat = "GoogleAccessToken:{0}";
