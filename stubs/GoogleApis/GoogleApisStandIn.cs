@@ -32,6 +32,7 @@ public static class GoogleApisStandIn
 {
     private const string JwtBearerGrant = "urn:ietf:params:oauth:grant-type:jwt-bearer";
     private const string MessagingScope = "https://www.googleapis.com/auth/firebase.messaging";
+    private static readonly JsonSerializerOptions _printOptions = new() { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
     public static WebApplication Build(string[] args)
     {
@@ -105,7 +106,7 @@ public static class GoogleApisStandIn
                 return FcmError(404, "NOT_FOUND", "Requested entity was not found.", "UNREGISTERED");
             }
 
-            Console.WriteLine(root!.ToJsonString(new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
+            Console.WriteLine(root!.ToJsonString(_printOptions));
             state.Delivered.Enqueue(body);
             return Results.Json(new { name = $"projects/{project}/messages/{state.NextMessageNumber()}" });
         });
